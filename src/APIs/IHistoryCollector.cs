@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace WelbeLio.APIs
+{
+    public interface IHistoryCollector : ISmartCollector
+    {
+        Task<FormatedText> GetHistoryFileFormatedContent(string filePath);
+    }
+}

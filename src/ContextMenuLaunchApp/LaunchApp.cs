@@ -1,0 +1,52 @@
+/*
+ * Starts an external program through MEF's ILaunchApp export. The program runs hidden, with no
+ * console window, in the caller's current directory, and its standard output is redirected.
+ * Failures to start are swallowed, so callers get no success signal.
+ */
+using System.Diagnostics;
+using System.ComponentModel.Composition;
+using System.IO;
+
+namespace WelbeLio.ContextMenuLaunchApp
+{
+    /// <summary>
+    /// Launches applications with the current directory as their working directory.
+    /// </summary>
+    [Export(typeof(ILaunchApp))]
+    public class LaunchApp : ILaunchApp
+    {
+        /// <summary>
+        /// LaunchApp
+        /// This method is used to launch an application.
+        /// </summary>
+        /// <param name="appPath">Path of the applicaiton to launch</param>
+        /// <param name="appParameters">Arguments passed to the application</param>
+        public void LaunchApplication(string appPath, string appParameters)
+        {
+            try
+            {
+                // Disposing the Process object only releases this side's handle; the started
+                // program keeps running.
+                using (Process process = new Process())
+                {
+                    ProcessStartInfo psI = new ProcessStartInfo(appPath);
+
+                    psI.WorkingDirectory = Directory.GetCurrentDirectory().ToString();
+                    psI.Arguments = appParameters;
+                    // Shell execution is turned off because redirecting standard output requires
+                    // it.
+                    psI.UseShellExecute = false;
+                    psI.RedirectStandardOutput = true;
+                    psI.CreateNoWindow = true;
+                    psI.WindowStyle = ProcessWindowStyle.Hidden;
+                    process.StartInfo = psI;
+                    process.Start();
+                }
+            }
+            catch
+            {
+                return;
+            }
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using WelbeLio.App;
+using WelbeLio.Contract;
+using System.ServiceModel.Description;
+using System.ServiceModel;
+using WelbeLio.Contract.Models;
+using System.Windows;
+using System.Xml.Serialization;
+using WelbeLio.Utility.Settings;
+
+
+namespace WelbeLio
+{
+    public class GURUCheckMgr
+    {
+        public static Boolean GURUIsEnbale()
+        {
+            Boolean result = false;
+            string enable = string.Empty;
+            IConfigManager configMgr = AppCore.ApplicationService.GetInstanceOf<IConfigManager>();
+            if (null != configMgr)
+            {
+                enable = configMgr.GetConfig(@"ManageMyUpdate", @"EnableGURU", "false");
+            }
+            if (String.Equals(enable.ToLower(), "true"))
+            {
+                result = true;
+            }
+            return result;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.ComponentModel.Composition;
+using WelbeLio.App;
+
+namespace WelbeLio.PubSub
+{
+    public class NotifyDiagnosticXME : ICrossModuleEvent
+    {
+        public string EventTarget { get; set; }
+    }
+}
