@@ -1,12 +1,9 @@
 using System;
 using WelbeLio.App;
-using WelbeLio.Contract;
 using System.ServiceModel.Description;
 using System.ServiceModel;
-using WelbeLio.Contract.Models;
 using System.Windows;
 using System.Xml.Serialization;
-using WelbeLio.Utility.Settings;
 
 
 namespace WelbeLio

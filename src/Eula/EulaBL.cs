@@ -11,12 +11,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using WelbeLio.App.AppCore;
+using WelbeLio.App;
 using WelbeLio.APIs;
 using WelbeLio.KnownPath;
 using WelbeLio.Eula;
 using System.ComponentModel.Composition;
-using WelbeLio.TraceUtil;
 using System.Globalization;
 using System.Threading;
 using System.Security.AccessControl;

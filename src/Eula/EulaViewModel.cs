@@ -12,7 +12,7 @@ using System.Windows.Documents;
 
 using WelbeLio.APIs;
 using WelbeLio.Eula;
-using WelbeLio.App.AppCore;
+using WelbeLio.App;
 using WelbeLio.Localization;
 using WelbeLio.AuditMode;
 

@@ -8,7 +8,7 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using WelbeLio.App.AppCore;
+using WelbeLio.App;
 using WelbeLio.Localization;
 using System.Windows.Documents;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Data;
-using WelbeLio.App.AppCore;
+using static WelbeLio.App.AppCore;
 using WelbeLio.Plugins;
 using WelbeLio.Utilities;
 namespace WelbeLio.Localization

@@ -1,5 +1,5 @@
 using System;
-using WelbeLio.App.AppCore;
+using static WelbeLio.App.AppCore;
 using WelbeLio.Plugins;
 namespace WelbeLio.Localization
 {

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using System.Text;
-using GlobalDef;
 using Microsoft.Win32;
 using WelbeLio.Localization;
 namespace WelbeLio.Localization

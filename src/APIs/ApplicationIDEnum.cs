@@ -1,0 +1,8 @@
+namespace WelbeLio.APIs
+{
+    public enum ApplicationIDEnum
+    {
+        MiteVelD,
+        ToastNoti
+    }
+}

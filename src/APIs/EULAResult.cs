@@ -1,0 +1,10 @@
+namespace WelbeLio.APIs
+{
+    public enum EULAResult
+    {
+        none,
+        Accepted,
+        NotAccepted,
+        Closed
+    }
+}

@@ -1,0 +1,8 @@
+namespace WelbeLio.APIs
+{
+    public interface IMetricsLog
+    {
+        void LogItem(IMetricEntry metricEntry);
+        void LogVCR(IMetricEntry metricEntry);
+    }
+}

@@ -1,0 +1,6 @@
+namespace WelbeLio.APIs
+{
+    public enum SoftwareDataGroup
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace WelbeLio.App
+{
+    public enum DispatchThread
+    {
+        SameAsCallingThread,
+        UIThread,
+        BackgroundThread
+    }
+}

@@ -1,0 +1,7 @@
+namespace WelbeLio.App
+{
+    public interface ICrossModuleEvent
+    {
+        string EventTarget { get; set; }
+    }
+}

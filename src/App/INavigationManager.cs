@@ -1,0 +1,6 @@
+namespace WelbeLio.App
+{
+    public interface INavigationManager
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace WelbeLio.App
+{
+    public enum VCPluginAspect
+    {
+        PL,
+        BL,
+        Both
+    }
+}

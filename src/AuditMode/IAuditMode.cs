@@ -1,0 +1,7 @@
+namespace WelbeLio.AuditMode
+{
+    public interface IAuditMode
+    {
+        bool IsInAuditMode();
+    }
+}

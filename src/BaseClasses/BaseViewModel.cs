@@ -1,0 +1,6 @@
+namespace WelbeLio.BaseClasses
+{
+    public class BaseViewModel : ObservableObject
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace WelbeLio.ContextMenuLaunchApp
+{
+    public interface ILaunchApp
+    {
+        void LaunchApplication(string appPath, string appParameters);
+    }
+}

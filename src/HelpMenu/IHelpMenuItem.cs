@@ -1,0 +1,6 @@
+namespace WelbeLio.HelpMenu
+{
+    public interface IHelpMenuItem
+    {
+    }
+}

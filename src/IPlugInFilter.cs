@@ -1,0 +1,6 @@
+namespace WelbeLio
+{
+    public interface IPlugInFilter
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace WelbeLio.Localization
+{
+    public interface ILocalizationSupport
+    {
+        string GetLangPath();
+        string GetCurrentRegion();
+        string GetRegionName(RegionEnum currentRegion);
+    }
+}

@@ -1,0 +1,12 @@
+namespace WelbeLio.Localization
+{
+    public enum LocalizationScope
+    {
+        Unknown,
+        OnlyLocal,
+        LocalThenDefault,
+        LocalThenGlobal,
+        DefaultThenLocal,
+        DefaultThenGlobal
+    }
+}

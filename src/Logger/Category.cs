@@ -1,0 +1,9 @@
+namespace WelbeLio.Logger
+{
+    public enum Category
+    {
+        Debug,
+        Warning,
+        Exception
+    }
+}

@@ -1,0 +1,10 @@
+namespace WelbeLio.Logger
+{
+    public enum Priority
+    {
+        None,
+        Low,
+        Normal,
+        High
+    }
+}

@@ -1,0 +1,9 @@
+namespace WelbeLio.Plugins
+{
+    public interface IModuleInit
+    {
+        bool IsInitialized { get; }
+        void ConfigureLocalization();
+        void Initialize();
+    }
+}

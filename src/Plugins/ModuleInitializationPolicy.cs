@@ -1,0 +1,7 @@
+namespace WelbeLio.Plugins
+{
+    public enum ModuleInitializationPolicy
+    {
+        Delayed
+    }
+}

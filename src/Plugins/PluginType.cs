@@ -1,0 +1,6 @@
+namespace WelbeLio.Plugins
+{
+    public enum PluginType
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace WelbeLio.Search
+{
+    public class SearchResult
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace WelbeLio.StateManager
+{
+    public enum LockType
+    {
+        None
+    }
+}
