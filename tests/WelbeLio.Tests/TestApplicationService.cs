@@ -38,3 +38,18 @@ namespace WelbeLio.Tests
         public List<T> GetManyInstancesOf<T>() => Container.GetExportedValues<T>().ToList();
     }
 }
+
+namespace WelbeLio.Tests
+{
+    /// <summary>
+    /// An ILogger that keeps what it is given, for tests that check what was logged.
+    /// </summary>
+    internal class RecordingLogger : ILogger
+    {
+        public List<string> Messages { get; } = new List<string>();
+
+        public void Log(string message, Category category, Priority priority) => Messages.Add(message);
+
+        public void Flush() { }
+    }
+}
