@@ -9,11 +9,9 @@ namespace WelbeLio.Tests
 {
     public class LanguageMappingTests
     {
-        private static readonly string DataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Sony Corporation", "PELVOVAN Care");
-
         private static void Manual(string site, string region, string folder)
         {
-            string path = Path.Combine(DataFolder, site, "PELVOVAN User Guide", region, folder);
+            string path = Path.Combine(ProductData.Folder, site, "PELVOVAN User Guide", region, folder);
             Directory.CreateDirectory(path);
             File.WriteAllText(Path.Combine(path, "index.html"), "manual");
         }
@@ -36,8 +34,6 @@ namespace WelbeLio.Tests
             }
         }
 
-        private static void Clean() => Directory.Delete(Path.GetDirectoryName(DataFolder), true);
-
         [Fact]
         public void ManualIsLookedForInLocalSiteThenUpdatedThenBasic()
         {
@@ -52,7 +48,7 @@ namespace WelbeLio.Tests
             }
             finally
             {
-                Clean();
+                ProductData.Remove();
             }
             Assert.Equal("", ManualPath(3, null, "ja-JP"));
         }
@@ -77,7 +73,7 @@ namespace WelbeLio.Tests
             }
             finally
             {
-                Clean();
+                ProductData.Remove();
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
 using System.Linq;
@@ -51,5 +52,17 @@ namespace WelbeLio.Tests
         public void Log(string message, Category category, Priority priority) => Messages.Add(message);
 
         public void Flush() { }
+    }
+
+    /// <summary>
+    /// The product's data folder, which the installer makes on Windows; tests make it and remove it.
+    /// </summary>
+    internal static class ProductData
+    {
+        public static readonly string Folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Sony Corporation", "PELVOVAN Care");
+
+        public static void Create() => Directory.CreateDirectory(Folder);
+
+        public static void Remove() => Directory.Delete(Path.GetDirectoryName(Folder), true);
     }
 }
