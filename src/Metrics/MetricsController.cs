@@ -227,23 +227,23 @@ namespace WelbeLio.Metrics
         {
             foreach (MetricsAttribute attrib in attribs)
             {
-                if (!string.IsNullOrWhiteSpace(attrib.ApplicationID))
+                if (!string.IsNullOrWhiteSpace(attrib.ApplicationID) && string.IsNullOrWhiteSpace(metricEntry.ApplicationID))
                 {
                     metricEntry.ApplicationID = attrib.ApplicationID;
                 }
-                if (!string.IsNullOrWhiteSpace(attrib.Action))
+                if (!string.IsNullOrWhiteSpace(attrib.Action) && string.IsNullOrWhiteSpace(metricEntry.Action))
                 {
                     metricEntry.Action = attrib.Action;
                 }
-                if (!string.IsNullOrWhiteSpace(attrib.Area))
+                if (!string.IsNullOrWhiteSpace(attrib.Area) && string.IsNullOrWhiteSpace(metricEntry.Area))
                 {
                     metricEntry.Area = attrib.Area;
                 }
-                if (!string.IsNullOrWhiteSpace(attrib.Function))
+                if (!string.IsNullOrWhiteSpace(attrib.Function) && string.IsNullOrWhiteSpace(metricEntry.Function))
                 {
                     metricEntry.Function = attrib.Function;
                 }
-                if (!string.IsNullOrWhiteSpace(attrib.Result))
+                if (!string.IsNullOrWhiteSpace(attrib.Result) && string.IsNullOrWhiteSpace(metricEntry.Result))
                 {
                     metricEntry.Result = attrib.Result;
                 }
