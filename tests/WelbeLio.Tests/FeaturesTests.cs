@@ -11,14 +11,11 @@ namespace WelbeLio.Tests
 {
     public class FeaturesTests
     {
-        // Built as LocalizationSupport builds it: the test host's base directory has no trailing separator.
-        private static readonly string LangRoot = AppDomain.CurrentDomain.BaseDirectory + "langregion";
-
         [Fact]
         public void EncryptedFeatureListCannotBeReadAndStaysEmpty()
         {
             TestApplicationService.Install(typeof(LocalizationSupport));
-            string folder = Directory.CreateDirectory(Path.Combine(LangRoot, "Default", "en-US")).FullName;
+            string folder = Directory.CreateDirectory(Path.Combine(LocalizationSupportTests.LangRoot, "Default", "en-US")).FullName;
             File.WriteAllText(Path.Combine(folder, "Features.xml"), "encrypted");
             try
             {
@@ -33,7 +30,7 @@ namespace WelbeLio.Tests
             }
             finally
             {
-                Directory.Delete(LangRoot, true);
+                Directory.Delete(LocalizationSupportTests.LangRoot, true);
             }
         }
 

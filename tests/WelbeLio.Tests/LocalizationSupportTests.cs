@@ -28,7 +28,7 @@ namespace WelbeLio.Tests
     public class LocalizationSupportTests
     {
         // Built as LocalizationSupport builds it: the test host's base directory has no trailing separator.
-        private static readonly string LangRoot = AppDomain.CurrentDomain.BaseDirectory + "langregion";
+        internal static readonly string LangRoot = AppDomain.CurrentDomain.BaseDirectory + "langregion";
 
         [Theory]
         [InlineData(1, null, "AP")]
