@@ -1,8 +1,10 @@
 /*
- * Stand-in for the two Windows Kernel32 calls that LocalizationSupport makes:
- * GetUserPreferredUILanguages and GetSystemPreferredUILanguages. Built with cc on Linux only;
- * WelbeLio.dll.config (a Mono dllmap) sends those two entries here. The language comes from LANG,
- * written the Windows way (fr_FR.UTF-8 -> fr-FR), as a double-NUL-terminated list of one name.
+ * Stand-in for three Windows Kernel32 calls: GetUserPreferredUILanguages and
+ * GetSystemPreferredUILanguages (LocalizationSupport), and WTSGetActiveConsoleSessionId
+ * (LaunchUserProcess). Built with cc on Linux only; WelbeLio.dll.config (a Mono dllmap) sends those
+ * three entries here. The console session is 0, the session Mono reports for its processes.
+ * The language comes from LANG, written the Windows way (fr_FR.UTF-8 -> fr-FR), as a
+ * double-NUL-terminated list of one name.
  * A first call with no buffer reports the size needed; a second call fills the buffer.
  */
 #include <stdlib.h>
@@ -44,4 +46,9 @@ int GetUserPreferredUILanguages(unsigned int flags, unsigned int *count, char *b
 int GetSystemPreferredUILanguages(unsigned int flags, unsigned int *count, char *buffer, unsigned int *size)
 {
     return preferred_languages(flags, count, buffer, size);
+}
+
+unsigned int WTSGetActiveConsoleSessionId(void)
+{
+    return 0;
 }

@@ -48,7 +48,7 @@ namespace WelbeLio.WcfHelper
                       where process.SessionId == AppCore.ActiveConsoleSessionId
                       select process;
             
-            if (wrp != null)
+            if (wrp.Any())
             {
                 tcpAddr = new EndpointAddress(new Uri(string.Format(DEFAULT_HOST, AppCore.ActiveConsoleSessionId.ToString(), typeof(TInterface))));
             }

@@ -98,6 +98,17 @@ namespace WelbeLio.Tests
         }
 
         [Fact]
+        public void ProcessAddressIsGivenOnlyWhenTheProcessRunsInTheConsoleSession()
+        {
+            var running = System.Diagnostics.Process.GetCurrentProcess().ProcessName;
+
+            var address = AbstractWcfHost<WcfAction.WcfAction, IWcfActionContract>.EndpointAddress(running);
+
+            Assert.Equal(new Uri(string.Format("net.pipe://localhost/WCFTest/Session{0}/CrossComm/{1}", AppCore.ActiveConsoleSessionId, typeof(IWcfActionContract))), address.Uri);
+            Assert.Null(AbstractWcfHost<WcfAction.WcfAction, IWcfActionContract>.EndpointAddress("NoProcessHasThisName"));
+        }
+
+        [Fact]
         public void HostsAreRegisteredOnceAndAllClosedAtShutdown()
         {
             TestApplicationService.Install();
