@@ -4,24 +4,24 @@
  * (LaunchUserProcess). Built with cc on Linux only; WelbeLio.dll.config (a Mono dllmap) sends those
  * three entries here. The console session is 0, the session Mono reports for its processes.
  * The language comes from LANG, written the Windows way (fr_FR.UTF-8 -> fr-FR), as a
- * double-NUL-terminated list of one name.
- * A first call with no buffer reports the size needed; a second call fills the buffer.
+ * double-NUL-terminated list of one name in UTF-16, as Windows' wide calls write it.
+ * A first call with no buffer reports the size needed in characters; a second call fills the buffer.
  */
 #include <stdlib.h>
 #include <string.h>
 
-static int preferred_languages(unsigned int flags, unsigned int *count, char *buffer, unsigned int *size)
+static int preferred_languages(unsigned int flags, unsigned int *count, unsigned short *buffer, unsigned int *size)
 {
-    char name[64];
+    unsigned short name[64];
     const char *lang = getenv("LANG");
     unsigned int i, needed;
 
     (void)flags;
     if (lang == NULL || lang[0] == '\0' || strcmp(lang, "C") == 0 || strncmp(lang, "C.", 2) == 0 || strcmp(lang, "POSIX") == 0)
         return 0;
-    for (i = 0; lang[i] != '\0' && lang[i] != '.' && lang[i] != '@' && i < sizeof(name) - 1; i++)
-        name[i] = lang[i] == '_' ? '-' : lang[i];
-    name[i] = '\0';
+    for (i = 0; lang[i] != '\0' && lang[i] != '.' && lang[i] != '@' && i < sizeof(name) / sizeof(name[0]) - 1; i++)
+        name[i] = (unsigned char)(lang[i] == '_' ? '-' : lang[i]);
+    name[i] = 0;
 
     needed = i + 2;
     *count = 1;
@@ -32,18 +32,18 @@ static int preferred_languages(unsigned int flags, unsigned int *count, char *bu
     }
     if (*size < needed)
         return 0;
-    memcpy(buffer, name, i + 1);
-    buffer[i + 1] = '\0';
+    memcpy(buffer, name, (i + 1) * sizeof(name[0]));
+    buffer[i + 1] = 0;
     *size = needed;
     return 1;
 }
 
-int GetUserPreferredUILanguages(unsigned int flags, unsigned int *count, char *buffer, unsigned int *size)
+int GetUserPreferredUILanguages(unsigned int flags, unsigned int *count, unsigned short *buffer, unsigned int *size)
 {
     return preferred_languages(flags, count, buffer, size);
 }
 
-int GetSystemPreferredUILanguages(unsigned int flags, unsigned int *count, char *buffer, unsigned int *size)
+int GetSystemPreferredUILanguages(unsigned int flags, unsigned int *count, unsigned short *buffer, unsigned int *size)
 {
     return preferred_languages(flags, count, buffer, size);
 }

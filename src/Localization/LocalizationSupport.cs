@@ -27,13 +27,13 @@ namespace WelbeLio.Localization
         private const string VLU_REG_KEY = "dwLocation";
         private const string VLU_CN_REG_KEY = "subdwLocation";
 
-        [DllImport("Kernel32.dll", CharSet = CharSet.Auto)]
+        [DllImport("Kernel32.dll", CharSet = CharSet.Unicode)]
         static extern bool GetUserPreferredUILanguages(UInt32 dwFlags,
                                                        ref UInt32 pulNumLanguages,
                                                        string pwszLanguagesBuffer,
                                                        ref UInt32 pcchLanguagesBuffer);
 
-        [DllImport("Kernel32.dll", CharSet = CharSet.Auto)]
+        [DllImport("Kernel32.dll", CharSet = CharSet.Unicode)]
         static extern bool GetSystemPreferredUILanguages(uint dwFlags,
                                                          ref UInt32 pulNumLanguages,
                                                          string pwszLanguagesBuffer,

@@ -64,5 +64,29 @@ namespace WelbeLio.Tests
                 }
             }
         }
+
+#if !WINDOWS
+        // Under Mono the preferred language comes from LANG through stubs/kernel32.c; Windows reads the user's own.
+        [Fact]
+        public void LanguageFolderFollowsTheUsersPreferredLanguage()
+        {
+            string lang = Environment.GetEnvironmentVariable("LANG");
+            using (new Region(2))
+            {
+                Directory.CreateDirectory(Path.Combine(LangRoot, "EU", "en-GB"));
+                Directory.CreateDirectory(Path.Combine(LangRoot, "EU", "fr-FR"));
+                Environment.SetEnvironmentVariable("LANG", "fr_FR.UTF-8");
+                try
+                {
+                    Assert.EndsWith(@"langregion\EU\fr-FR", new LocalizationSupport().GetLangPath());
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("LANG", lang);
+                    Directory.Delete(LangRoot, true);
+                }
+            }
+        }
+#endif
     }
 }
