@@ -39,6 +39,11 @@ namespace WelbeLio
             get { return _filterItemList; }
             set
             {
+                if (_filterItemList != null)
+                {
+                    _filterItemList.CollectionChanged -= CollectionChanged;
+                    if (value != null) value.CollectionChanged += CollectionChanged;
+                }
                 _filterItemList = value;
                 CrossModuleCommunication<PlugInFilter>.Publish(this);
             }

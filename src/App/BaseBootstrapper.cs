@@ -76,6 +76,7 @@ namespace WelbeLio.App
 
     private Assembly ResolveCommonAssemblies(object sender, ResolveEventArgs args)
     {
+      lock (_resolvedAssemblies)
       try
       {
         string assemblyNameToResolve = string.Empty;
@@ -274,7 +275,10 @@ namespace WelbeLio.App
           Logger.Log(e.Message, Category.Exception, Priority.Low);
         }
       }
-      pluginWaitHandle.Set();
+      finally
+      {
+        pluginWaitHandle.Set();
+      }
     }
 
     /// <summary>

@@ -29,7 +29,7 @@ namespace WelbeLio.App
             string value = reader[XML_ATTRIBUTE_VALUE];
             if (value != null)
             {
-              Settings.Add(key, value);
+              Settings[key] = value;
             }
           }
         }
@@ -43,7 +43,7 @@ namespace WelbeLio.App
     public void SetConfig(string pluginName, string configName, string configValue)
     {
       var key = string.Format("{0}.{1}", pluginName, configName);
-      Settings.Add(key, configValue);
+      Settings[key] = configValue;
     }
     public string GetConfig(string pluginName, string configName, string defaultValue = null)
     {

@@ -106,9 +106,10 @@ namespace WelbeLio.App
                 }
             }
 
-            if (CommandLineArguments != null && CommandLineArguments.Length > 0)
+            if (!_initialize && CommandLineArguments != null && CommandLineArguments.Length > 0)
             {
               HandleCommandlineArguments();
+              CommandLineArguments = null;
             }
         }
 

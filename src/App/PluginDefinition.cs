@@ -137,7 +137,7 @@ namespace WelbeLio.App
                           break;
                         }
                         
-                        if (reader.Name == XML_ELEMENT_PLUGIN_HOSTS)
+                        if (reader.Name == XML_ELEMENT_PLUGIN_HOSTS && !reader.IsEmptyElement)
                         {  
                             var hostInclusive = reader.GetAttribute(XML_ELEMENT_PLUGIN_HOSTS_INCLUSIVE) ?? "True";
                             definition.HostInclusive = hostInclusive.Equals("True", StringComparison.OrdinalIgnoreCase);
@@ -156,17 +156,17 @@ namespace WelbeLio.App
                             }
                         }
 
-                        if (reader.Name == XML_ELEMENT_CONFIG_OPTIONS)
+                        if (reader.Name == XML_ELEMENT_CONFIG_OPTIONS && !reader.IsEmptyElement)
                         {
-                            // move to next element
-                            while (reader.Read())
+                            // the options are read from the next element on
+                            do
                             {
                                 ConfigManager.FromXmlReader(reader, definition.PluginName);
                                 if (reader.NodeType == XmlNodeType.EndElement && reader.Name == XML_ELEMENT_CONFIG_OPTIONS)
                                 {
                                     break;
                                 }
-                            }
+                            } while (reader.Read());
                         }
                     }
                 }

@@ -9,6 +9,7 @@ namespace WelbeLio.App
     public class WcfHostAggregator
     {
         private static Dictionary<string, IWcfHost> _hosts = new Dictionary<string, IWcfHost>();
+        private static readonly object HostsLock = new object();
 
         private static ILogger Logger { get { return AppCore.ApplicationService.GetInstanceOf<ILogger>(); } }
 
@@ -28,7 +29,7 @@ namespace WelbeLio.App
             Logger.Log("RegisterHost: " + name + " => Host type: " + host, Category.Debug, Priority.None);
             try
             {
-                lock (this)
+                lock (HostsLock)
                 {
                     Logger.Log("[" + name + "] Start ticks: " + Stopwatch.GetTimestamp(), Category.Debug, Priority.None);
                     if (_hosts == null)
@@ -65,6 +66,7 @@ namespace WelbeLio.App
 
         public void UnregisterHost(string name)
         {
+            lock (HostsLock)
             if (_hosts.ContainsKey(name))
             {
                 _hosts[name].Close();
@@ -74,6 +76,7 @@ namespace WelbeLio.App
 
         public IWcfHost GetHost(string name)
         {
+            lock (HostsLock)
             if (_hosts.ContainsKey(name))
             {
                 return _hosts[name];
@@ -86,6 +89,7 @@ namespace WelbeLio.App
 
         public void Shutdown()
         {
+            lock (HostsLock)
             foreach (IWcfHost key in _hosts.Values)
             {
                 key.Close();

@@ -13,6 +13,8 @@ namespace WelbeLio.Tests
             config.SetConfig("ConfigTest", "Option", "42");
 
             Assert.Equal("42", config.GetConfig("ConfigTest", "Option"));
+            config.SetConfig("ConfigTest", "Option", "43");
+            Assert.Equal("43", config.GetConfig("ConfigTest", "Option"));
             Assert.Equal("none", config.GetConfig("ConfigTest", "Unknown", "none"));
             Assert.Null(config.GetConfig("OtherPlugin", "Option"));
         }

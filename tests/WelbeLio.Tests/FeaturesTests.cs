@@ -92,6 +92,30 @@ namespace WelbeLio.Tests
         }
 
         [Fact]
+        public void EmptyHostsAndOptionsAndCompactOptionsLeaveTheNextPluginsWhole()
+        {
+            var config = TestApplicationService.Install(typeof(ConfigManager)).GetInstanceOf<IConfigManager>();
+            AppCore.HostProcess = VCHostProcess.VCAgent;
+
+            var plugins = Read(@"<Features>
+  <Plugin Name=""NoHosts"" Enabled=""True"">
+    <PluginHosts />
+    <ConfigOptions />
+  </Plugin>
+  <Plugin Name=""Compact"" Enabled=""True""><ConfigOptions><First Value=""1"" /><Second Value=""2"" /></ConfigOptions></Plugin>
+  <Plugin Name=""Excluded"" Enabled=""True"">
+    <PluginHosts Inclusive=""False"">
+      <Host Process=""VCAgent"" />
+    </PluginHosts>
+  </Plugin>
+</Features>");
+
+            Assert.Equal(new[] { "NoHosts", "Compact" }, plugins.Select(p => p.PluginName));
+            Assert.Equal("1", config.GetConfig("Compact", "First"));
+            Assert.Equal("2", config.GetConfig("Compact", "Second"));
+        }
+
+        [Fact]
         public void HostsDecideWhichAspectsAreLoaded()
         {
             TestApplicationService.Install();

@@ -1,4 +1,5 @@
 using System.ComponentModel.Composition;
+using System.Threading;
 using WelbeLio.App;
 using WelbeLio.Plugins;
 using WelbeLio.PubSub;
@@ -38,6 +39,24 @@ namespace WelbeLio.Tests
 
             Assert.Equal("LI", TestModule.Steps);
             Assert.Equal(new[] { "-message" }, published);
+        }
+
+        [Fact]
+        public void InitializerThreadPublishesTheCommandLineOnceWhenThePluginsAreLoaded()
+        {
+            AppCore.HostProcess = VCHostProcess.VCAgent;
+            var initializer = TestApplicationService.Install(typeof(ModuleInitializer), typeof(WcfAction.WcfAction), typeof(TestModule)).GetInstanceOf<ModuleInitializer>();
+            initializer.CommandLineArguments = new[] { "-once" };
+            int published = 0;
+            var initialized = new ManualResetEvent(false);
+            CrossModuleCommunication<CommandLineParametersXME>.Subscribe(e => published++);
+            CrossModuleCommunication<PluginLoadXME>.Subscribe(e => { if (e.InitializedEvent) initialized.Set(); });
+
+            initializer.InitializeModules();
+            CrossModuleCommunication<PluginLoadXME>.Publish(new PluginLoadXME { EventTarget = "ModuleInitializer", LoadEvent = true });
+
+            Assert.True(initialized.WaitOne(5000));
+            Assert.Equal(1, published);
         }
     }
 }
