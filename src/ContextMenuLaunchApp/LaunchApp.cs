@@ -1,6 +1,7 @@
 /*
  * Starts an external program through MEF's ILaunchApp export. The program runs hidden, with no
- * console window, in the caller's current directory, and its standard output is redirected.
+ * console window, in the caller's current directory; its standard output is not redirected, so
+ * nothing is left unread.
  * Failures to start are swallowed, so callers get no success signal.
  */
 using System.Diagnostics;
@@ -33,10 +34,9 @@ namespace WelbeLio.ContextMenuLaunchApp
 
                     psI.WorkingDirectory = Directory.GetCurrentDirectory().ToString();
                     psI.Arguments = appParameters;
-                    // Shell execution is turned off because redirecting standard output requires
-                    // it.
+                    // Shell execution is turned off because hiding the console window requires it.
                     psI.UseShellExecute = false;
-                    psI.RedirectStandardOutput = true;
+                    psI.RedirectStandardOutput = false;
                     psI.CreateNoWindow = true;
                     psI.WindowStyle = ProcessWindowStyle.Hidden;
                     process.StartInfo = psI;

@@ -20,7 +20,7 @@ namespace WelbeLio.LaunchUserProcess
         /// <summary>launch user process.</summary>
 	    public bool LaunchProcessAsUser(string fileName, string parameter, bool wait, bool showUI)
         {
-            bool success = true;
+            bool success = false;
             object wOrkItem = null;
 
             try
@@ -48,6 +48,7 @@ namespace WelbeLio.LaunchUserProcess
                         {
                             workItemType.InvokeMember("LaunchProcessASUser", System.Reflection.BindingFlags.InvokeMethod, null, wOrkItem, methodCallArgs);
                         }     
+                        success = true;
                     }
                 }
             }

@@ -74,7 +74,12 @@ namespace WelbeLio.ProgressBar
                 {
                     if (ProxyIsBroken())
                     {
+                        _proxy.Abort();
                         _proxy = new ProgressDataProxy(new InstanceContext(this));
+                        _proxy.Title = _localStore.Title;
+                        _proxy.Description = _localStore.Description;
+                        _proxy.IsIndeterminateProgress = _localStore.IsIndeterminateProgress;
+                        _proxy.ToolBranding = _localStore.ToolBranding;
                     }
 
                     _proxy.IsVisible = value;
@@ -112,6 +117,7 @@ namespace WelbeLio.ProgressBar
 
                     if (ProxyIsBroken())
                     {
+                        _proxy.Abort();
                         _proxy = new ProgressDataProxy(new InstanceContext(this));
                         _proxy.Description = _localStore.Description;
                         _proxy.IsIndeterminateProgress = _localStore.IsIndeterminateProgress;
@@ -155,6 +161,7 @@ namespace WelbeLio.ProgressBar
 
                     if (ProxyIsBroken())
                     {
+                        _proxy.Abort();
                         _proxy = new ProgressDataProxy(new InstanceContext(this));
                         _proxy.Title = _localStore.Title;
                         _proxy.IsIndeterminateProgress = _localStore.IsIndeterminateProgress;
@@ -196,8 +203,10 @@ namespace WelbeLio.ProgressBar
 
                     if (ProxyIsBroken())
                     {
+                        _proxy.Abort();
                         _proxy = new ProgressDataProxy(new InstanceContext(this));
                         _proxy.Title = _localStore.Title;
+                        _proxy.Description = _localStore.Description;
                         _proxy.IsIndeterminateProgress = _localStore.IsIndeterminateProgress;
                     }
 
@@ -234,8 +243,11 @@ namespace WelbeLio.ProgressBar
                 }
                 else
                 {
+                    _localStore.EnableCancelButton = value;
+
                     if (ProxyIsBroken())
                     {
+                        _proxy.Abort();
                         _proxy = new ProgressDataProxy(new InstanceContext(this));
                         _proxy.Title = _localStore.Title;
                         _proxy.Description = _localStore.Description;
@@ -279,6 +291,7 @@ namespace WelbeLio.ProgressBar
                 {
                     if (ProxyIsBroken())
                     {
+                        _proxy.Abort();
                         _proxy = new ProgressDataProxy(new InstanceContext(this));
                         _proxy.Title = _localStore.Title;
                         _proxy.Description = _localStore.Description;
@@ -323,6 +336,7 @@ namespace WelbeLio.ProgressBar
 
                     if (ProxyIsBroken())
                     {
+                        _proxy.Abort();
                         _proxy = new ProgressDataProxy(new InstanceContext(this));
                         _proxy.Title = _localStore.Title;
                         _proxy.Description = _localStore.Description;

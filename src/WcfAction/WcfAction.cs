@@ -11,7 +11,6 @@ namespace WelbeLio.WcfAction
     public class WcfAction : IWcfActionContract
     {
         private static WcfActionProxy _proxy = null;
-        private static bool? _isActionRunning = null;
 
         public WcfAction()
         {
@@ -46,22 +45,14 @@ namespace WelbeLio.WcfAction
             }
             else
             {
-                if (!_isActionRunning.HasValue)
+                if (IsProcessExistsInActiveSession("VCAdmin") == 1)
                 {
-                    if (IsProcessExistsInActiveSession("VCAdmin") == 1)
+                    if (ProxyIsBroken())
                     {
-                        if (ProxyIsBroken())
-                        {
-                            _proxy.Abort();
-                            _proxy = new WcfActionProxy();
-                        }
-                        result = _proxy.IsActionRunning(pluginName);
+                        _proxy.Abort();
+                        _proxy = new WcfActionProxy();
                     }
-                    _isActionRunning = result;
-                }
-                else
-                {
-                    result = (bool)_isActionRunning;
+                    result = _proxy.IsActionRunning(pluginName);
                 }
             }
 

@@ -78,6 +78,11 @@ namespace WelbeLio.WcfHelper
         }
         public void Close()
         {
+            if (_host.State == CommunicationState.Faulted)
+            {
+                _host.Abort();
+                return;
+            }
             _host.Close();
         }
     }

@@ -160,7 +160,7 @@ namespace WelbeLio.Tests
             File.Delete(output);
             try
             {
-                launcher.LaunchApplication("/bin/sh", "-c \"pwd > launched.txt\"");
+                launcher.LaunchApplication("/bin/sh", "-c \"yes | head -c 100000 && pwd > launched.txt\"");
                 for (int i = 0; i < 100 && !(File.Exists(output) && new FileInfo(output).Length > 0); i++)
                 {
                     Thread.Sleep(50);
