@@ -159,18 +159,19 @@ namespace WelbeLio.Localization
             get
             {
                 string temp = "en";
-                if (_cultureInfo.Name.StartsWith("en"))
+                CultureInfo culture = _cultureInfo ?? CultureInfo.CurrentUICulture;
+                if (culture.Name.StartsWith("en"))
                     temp = "en";
-                else if (_cultureInfo.Name.StartsWith("fr"))
+                else if (culture.Name.StartsWith("fr"))
                     temp = "fr";
-                else if (_cultureInfo.Name.StartsWith("es"))
+                else if (culture.Name.StartsWith("es"))
                     temp = "es";
-                else if (_cultureInfo.Name == "zh-CHS")
+                else if (culture.Name == "zh-CHS")
                     temp = "zh-CN";
-                else if (_cultureInfo.Name == "uk-UA")
+                else if (culture.Name == "uk-UA")
                     temp = "ru-RU";
                 else
-                    temp = _cultureInfo.ToString();
+                    temp = culture.ToString();
 
                 return temp;
             }

@@ -218,7 +218,7 @@ namespace WelbeLio.Localization
                     }
 
 
-                    RegistryValueKind vlu_cnKind = rkey.GetValueKind(VLU_CN_REG_KEY);
+                    RegistryValueKind vlu_cnKind = rkey.GetValueNames().Contains(VLU_CN_REG_KEY) ? rkey.GetValueKind(VLU_CN_REG_KEY) : RegistryValueKind.Unknown;
                     if (vlu_cnKind == RegistryValueKind.DWord || vlu_cnKind == RegistryValueKind.QWord)
                     {
                         object vlu_cn = rkey.GetValue(VLU_CN_REG_KEY);

@@ -31,6 +31,7 @@ namespace WelbeLio.Tests
                 var service = NewService(LocalizationScope.OnlyLocal);
 
                 CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
+                Assert.Equal("fr", service.UICulture);
                 Assert.Equal("Bonjour", service.GetLocalizedResource("A", "Greeting"));
                 CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
                 Assert.Equal("Hello", service.GetLocalizedResource<string>("A", "Greeting"));

@@ -59,7 +59,7 @@ namespace MiteVel.Common.Framework
                 {
                     try
                     {
-                        using (FileStream stream = new FileStream(rootDirectory, FileMode.Open))
+                        using (FileStream stream = new FileStream(rootDirectory, FileMode.Open, FileAccess.Read))
                         {
                             // The whole file must parse as a ResourceDictionary; parse or cast
                             // errors are caught below and reported as false.
