@@ -17,8 +17,7 @@ namespace WelbeLio.AuditMode
       bool isInAuditMode = false;
       try
       {
-        RegistryKey key = Registry.LocalMachine.OpenSubKey(WIN_STATE_KEY, writable: false);
-
+        using (RegistryKey key = Registry.LocalMachine.OpenSubKey(WIN_STATE_KEY, writable: false))
                 if (key != null)
                 {
                     var imageStateValue = key.GetValue(IMAGE_STATE).ToString();
