@@ -12,7 +12,7 @@ namespace WelbeLio.App
     {
         private const string XML_ELEMENT_PLUGIN = "Plugin";
         private const string XML_ATTRIBUTE_NAME = "Name";
-        private const string XML_ELEMENT_ENABLED = "Enabled";
+        private const string XML_ATTRIBUTE_ENABLED = "Enabled";
         private const string FEATURES_FILE_NAME = "Features.xml";
 
         private readonly ILogger _logger;
@@ -105,7 +105,7 @@ namespace WelbeLio.App
         /// </summary>
         public bool FeatureStatus(string pluginName)
         {
-            bool _status = false;
+            bool status = false;
             try
             {
                 string path = LocateFeaturesXml();
@@ -123,14 +123,14 @@ namespace WelbeLio.App
                             string name = reader[XML_ATTRIBUTE_NAME];
                             if (string.Equals(name, pluginName))
                             {
-                                string attribute = reader[XML_ELEMENT_ENABLED];
+                                string attribute = reader[XML_ATTRIBUTE_ENABLED];
                                 if (attribute == null)
                                 {
                                     attribute = false.ToString();
                                 }
 
                                 string enable = attribute;
-                                _status = bool.Parse(enable);
+                                status = bool.Parse(enable);
                             }
                         }
                     }
@@ -142,7 +142,7 @@ namespace WelbeLio.App
                 _logger.Log("FeatureStatus exception", Category.Exception, Priority.Normal);
             }
 
-            return _status;
+            return status;
         }
 
         #endregion

@@ -35,10 +35,10 @@ namespace WelbeLio.App
                     host.HostProcess = hostProcess;
                 }
 
-                VCPluginAspect aspectProcess;
-                if (Enum.TryParse(aspectString, out aspectProcess))
+                VCPluginAspect aspect;
+                if (Enum.TryParse(aspectString, out aspect))
                 {
-                    host.Aspect = aspectProcess;
+                    host.Aspect = aspect;
                 }
             }
             catch (Exception exc)

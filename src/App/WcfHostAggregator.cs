@@ -90,9 +90,9 @@ namespace WelbeLio.App
         public void Shutdown()
         {
             lock (HostsLock)
-            foreach (IWcfHost key in _hosts.Values)
+            foreach (IWcfHost host in _hosts.Values)
             {
-                key.Close();
+                host.Close();
             }
         }
     }

@@ -433,7 +433,7 @@ namespace WelbeLio.Eula
             EventWaitHandle ewt = null;
 
             // Open an existing event
-            bool exist = false;
+            bool notFound = false;
             bool isAcl = false;
             bool isCreateNew = false;
             try
@@ -442,9 +442,8 @@ namespace WelbeLio.Eula
             }
             catch (WaitHandleCannotBeOpenedException)
             {
-                // exist is set when no event by this name exists yet, which leads to the creation
-                // branch below.
-                exist = true;
+                // No event by this name exists yet, which leads to the creation branch below.
+                notFound = true;
             }
             catch (UnauthorizedAccessException)
             {
@@ -453,12 +452,12 @@ namespace WelbeLio.Eula
             }
 
             // The world SID (Everyone) is translated to its account name on every call, even after
-            // a successful open; administratorsGroup holds that translated name.
+            // a successful open; everyoneName holds that translated name.
             var everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
             var everyoneAcct = everyone.Translate(typeof(NTAccount)) as NTAccount;
-            string administratorsGroup = everyoneAcct.ToString();
+            string everyoneName = everyoneAcct.ToString();
 
-            if (exist)
+            if (notFound)
             {
                 try
                 {
@@ -467,11 +466,11 @@ namespace WelbeLio.Eula
                     var eventSecurity = new EventWaitHandleSecurity();
 
                     // deny modify and synchronize of this EventWaitHandle
-                    var denyRule = new EventWaitHandleAccessRule(administratorsGroup, EventWaitHandleRights.Modify | EventWaitHandleRights.Synchronize, AccessControlType.Deny);
+                    var denyRule = new EventWaitHandleAccessRule(everyoneName, EventWaitHandleRights.Modify | EventWaitHandleRights.Synchronize, AccessControlType.Deny);
                     eventSecurity.AddAccessRule(denyRule);
 
                     // but we will allow that same user to change permissions
-                    var allowRule = new EventWaitHandleAccessRule(administratorsGroup, EventWaitHandleRights.ReadPermissions | EventWaitHandleRights.ChangePermissions, AccessControlType.Allow);
+                    var allowRule = new EventWaitHandleAccessRule(everyoneName, EventWaitHandleRights.ReadPermissions | EventWaitHandleRights.ChangePermissions, AccessControlType.Allow);
                     eventSecurity.AddAccessRule(allowRule);
 
                     //create the event with the given security settings
@@ -498,11 +497,11 @@ namespace WelbeLio.Eula
                     EventWaitHandleSecurity ewSecurity = ewt.GetAccessControl();
 
                     //remove globalized permissions rules
-                    var denyRule = new EventWaitHandleAccessRule(administratorsGroup, EventWaitHandleRights.Modify | EventWaitHandleRights.Synchronize, AccessControlType.Deny);
+                    var denyRule = new EventWaitHandleAccessRule(everyoneName, EventWaitHandleRights.Modify | EventWaitHandleRights.Synchronize, AccessControlType.Deny);
                     // The removal matches the rule added at creation by its identity, rights and
                     // type, so those must stay the same as in the creation branch.
                     ewSecurity.RemoveAccessRule(denyRule);
-                    var allowRule = new EventWaitHandleAccessRule(administratorsGroup, EventWaitHandleRights.Modify | EventWaitHandleRights.Synchronize, AccessControlType.Allow);
+                    var allowRule = new EventWaitHandleAccessRule(everyoneName, EventWaitHandleRights.Modify | EventWaitHandleRights.Synchronize, AccessControlType.Allow);
                     ewSecurity.AddAccessRule(allowRule);
 
                     //modify the current security settings - all we are 

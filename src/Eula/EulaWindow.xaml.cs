@@ -68,8 +68,8 @@ namespace WelbeLio.Eula
             //Show confirmation dialog if the window is decline window
             if (ViewModel.EulaId == APIs.EulaType.SonyEULA && !ViewModel.ViewOnly)
             {
-                ILocalizationService locallizationService = AppCore.ApplicationService.GetInstanceOf<ILocalizationService>();
-                string declineWarning = (string)locallizationService.GetLocalizedResource(string.Empty, "00.1_Message_1");
+                ILocalizationService localizationService = AppCore.ApplicationService.GetInstanceOf<ILocalizationService>();
+                string declineWarning = (string)localizationService.GetLocalizedResource(string.Empty, "00.1_Message_1");
                 //Show messagebox
                 MessageBoxResult result = MessageBox.Show(declineWarning, "PELVOVAN Care", MessageBoxButton.OKCancel);
                 // Cancel keeps the dialog open without changing any state.

@@ -78,19 +78,19 @@ namespace WelbeLio.Eula
             }
         }
 
-        private void RecordEULAResult(EULAResult reslut)
+        private void RecordEULAResult(EULAResult result)
         {
             string eulaResult = string.Empty;
           
-            if (reslut == EULAResult.Accepted)
+            if (result == EULAResult.Accepted)
             {
                 eulaResult = "Accepted";
             }
-            else if (reslut == EULAResult.NotAccepted)
+            else if (result == EULAResult.NotAccepted)
             {
                 eulaResult = "Not Accepted";
             }
-            else if (reslut == EULAResult.Closed)
+            else if (result == EULAResult.Closed)
             {
                 eulaResult = "Closed";
             }

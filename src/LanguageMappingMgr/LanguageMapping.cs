@@ -20,7 +20,7 @@ namespace WelbeLio.LanguageMappingMgr
     {
         #region CONSTANT STRING
         private const string LOCAL_SITE_PATH_NAME = @"\LocalSite\PELVOVAN User Guide\";
-        private const string Update_MANUAL_PATH_NAME = @"\UpdatedManual\PELVOVAN User Guide\";
+        private const string UPDATE_MANUAL_PATH_NAME = @"\UpdatedManual\PELVOVAN User Guide\";
         private const string BASIC_MANUAL_PATH_NAME = @"\BasicManual\PELVOVAN User Guide\";
         private const string LOCALHOST_PATH = "http://localhost:3000/pelvovan user guide/";
         private const string FILE_NAME = @"\index.html";
@@ -31,7 +31,7 @@ namespace WelbeLio.LanguageMappingMgr
         private enum PathType
         {
             LOCALSITE,
-            UPDATEPMANUAL,
+            UPDATEMANUAL,
             BASICMANUAL
         }
         #endregion
@@ -72,7 +72,7 @@ namespace WelbeLio.LanguageMappingMgr
             // 1. try updates path: C:\ProgramData\Sony Corporation\PELVOVAN Care\UpdatedManual
             if (!validPath)
             {
-                ldPath = GetPELVOVANManualRootPath(PathType.UPDATEPMANUAL);
+                ldPath = GetPELVOVANManualRootPath(PathType.UPDATEMANUAL);
                 validPath = IsManualFilePathValid(ldPath, filePath, ref tempFilePath);
                 _pelvovanManualFilePath = (validPath) ? tempFilePath : string.Empty;
             }
@@ -113,9 +113,9 @@ namespace WelbeLio.LanguageMappingMgr
                                 pathBuilder.Append(programDataPath).Append(LOCAL_SITE_PATH_NAME);
                                 break;
                             }
-                        case PathType.UPDATEPMANUAL:
+                        case PathType.UPDATEMANUAL:
                             {
-                                pathBuilder.Append(programDataPath).Append(Update_MANUAL_PATH_NAME);
+                                pathBuilder.Append(programDataPath).Append(UPDATE_MANUAL_PATH_NAME);
                                 break;
                             }
                         case PathType.BASICMANUAL:
@@ -150,68 +150,68 @@ namespace WelbeLio.LanguageMappingMgr
             {
                 ILocalizationSupport langSupport = AppCore.ApplicationService.GetInstanceOf<ILocalizationSupport>();
                 _region = langSupport.GetCurrentRegion();
-                string currentLauguageRegion = CultureInfo.CurrentUICulture.ToString();
+                string currentLanguageRegion = CultureInfo.CurrentUICulture.ToString();
                 string middleFolder = string.Empty;
                 Dictionary<string, string> dictionary = LanguageMappingHelper.PELVOVANManualMapping;
 
                 if (!string.IsNullOrEmpty(_region) && _region.Equals(langSupport.GetRegionName(RegionEnum.Region_CN)))
                 {
-                    if (currentLauguageRegion.ToUpperInvariant().Contains("ZH"))
+                    if (currentLanguageRegion.ToUpperInvariant().Contains("ZH"))
                     {
-                        middleFolder = (dictionary.ContainsKey(currentLauguageRegion.ToUpperInvariant()))
-                            ? dictionary[currentLauguageRegion.ToUpperInvariant()]
+                        middleFolder = (dictionary.ContainsKey(currentLanguageRegion.ToUpperInvariant()))
+                            ? dictionary[currentLanguageRegion.ToUpperInvariant()]
                             : "ENG";
                     }
                     else
                     {
-                        middleFolder = dictionary.ContainsKey(currentLauguageRegion.Substring(0, 2).ToUpperInvariant())
-                            ? dictionary[currentLauguageRegion.Substring(0, 2).ToUpperInvariant()]
+                        middleFolder = dictionary.ContainsKey(currentLanguageRegion.Substring(0, 2).ToUpperInvariant())
+                            ? dictionary[currentLanguageRegion.Substring(0, 2).ToUpperInvariant()]
                             : "ENG";
                     }
                 }
                 else if (!string.IsNullOrEmpty(_region) && _region.Equals(langSupport.GetRegionName(RegionEnum.Region_ASIA)))
                 {
-                    if (currentLauguageRegion.ToUpperInvariant().Contains("ZH") ||
-                        currentLauguageRegion.ToUpperInvariant().Equals("AR-SA"))
+                    if (currentLanguageRegion.ToUpperInvariant().Contains("ZH") ||
+                        currentLanguageRegion.ToUpperInvariant().Equals("AR-SA"))
                     {
-                        middleFolder = (dictionary.ContainsKey(currentLauguageRegion.ToUpperInvariant()))
-                            ? dictionary[currentLauguageRegion.ToUpperInvariant()]
+                        middleFolder = (dictionary.ContainsKey(currentLanguageRegion.ToUpperInvariant()))
+                            ? dictionary[currentLanguageRegion.ToUpperInvariant()]
                             : "ENG";
                     }
                     else
                     {
-                        middleFolder = dictionary.ContainsKey(currentLauguageRegion.Substring(0, 2).ToUpperInvariant())
-                            ? dictionary[currentLauguageRegion.Substring(0, 2).ToUpperInvariant()]
+                        middleFolder = dictionary.ContainsKey(currentLanguageRegion.Substring(0, 2).ToUpperInvariant())
+                            ? dictionary[currentLanguageRegion.Substring(0, 2).ToUpperInvariant()]
                             : "ENG";
                     }
                 }
                 else if (!string.IsNullOrEmpty(_region) && _region.Equals(langSupport.GetRegionName(RegionEnum.Region_EU)))
                 {
-                    if (currentLauguageRegion.ToUpperInvariant().Equals("DA-DK") || 
-                        currentLauguageRegion.ToUpperInvariant().Equals("SV-SE") ||
-                        currentLauguageRegion.ToUpperInvariant().Equals("UK-UA"))
+                    if (currentLanguageRegion.ToUpperInvariant().Equals("DA-DK") || 
+                        currentLanguageRegion.ToUpperInvariant().Equals("SV-SE") ||
+                        currentLanguageRegion.ToUpperInvariant().Equals("UK-UA"))
                     {
-                        middleFolder = (dictionary.ContainsKey(currentLauguageRegion.ToUpperInvariant()))
-                            ? dictionary[currentLauguageRegion.ToUpperInvariant()]
+                        middleFolder = (dictionary.ContainsKey(currentLanguageRegion.ToUpperInvariant()))
+                            ? dictionary[currentLanguageRegion.ToUpperInvariant()]
                             : "ENG";
                     }
-                    else if (currentLauguageRegion.ToUpperInvariant().Contains("SR-LATN"))
+                    else if (currentLanguageRegion.ToUpperInvariant().Contains("SR-LATN"))
                     {
-                        middleFolder = dictionary.ContainsKey(currentLauguageRegion.Substring(0, 7).ToUpperInvariant())
-                           ? dictionary[currentLauguageRegion.Substring(0, 7).ToUpperInvariant()]
+                        middleFolder = dictionary.ContainsKey(currentLanguageRegion.Substring(0, 7).ToUpperInvariant())
+                           ? dictionary[currentLanguageRegion.Substring(0, 7).ToUpperInvariant()]
                            : "ENG";
                     }
                     else
                     {
-                        middleFolder = dictionary.ContainsKey(currentLauguageRegion.Substring(0, 2).ToUpperInvariant())
-                            ? dictionary[currentLauguageRegion.Substring(0, 2).ToUpperInvariant()]
+                        middleFolder = dictionary.ContainsKey(currentLanguageRegion.Substring(0, 2).ToUpperInvariant())
+                            ? dictionary[currentLanguageRegion.Substring(0, 2).ToUpperInvariant()]
                             : "ENG";
                     } 
                 }
                 else
                 {
-                    middleFolder = dictionary.ContainsKey(currentLauguageRegion.Substring(0, 2).ToUpperInvariant())
-                           ? dictionary[currentLauguageRegion.Substring(0, 2).ToUpperInvariant()]
+                    middleFolder = dictionary.ContainsKey(currentLanguageRegion.Substring(0, 2).ToUpperInvariant())
+                           ? dictionary[currentLanguageRegion.Substring(0, 2).ToUpperInvariant()]
                            : "ENG";
                 }
 

@@ -21,7 +21,7 @@ namespace WelbeLio.LaunchUserProcess
 	    public bool LaunchProcessAsUser(string fileName, string parameter, bool wait, bool showUI)
         {
             bool success = false;
-            object wOrkItem = null;
+            object workItem = null;
 
             try
             {
@@ -33,20 +33,20 @@ namespace WelbeLio.LaunchUserProcess
 
                 if (workItemType != null)
                 {
-                    wOrkItem = Activator.CreateInstance(workItemType);
+                    workItem = Activator.CreateInstance(workItemType);
 
-                    if (wOrkItem != null)
+                    if (workItem != null)
                     {
                         string waitStr = (wait == true) ? "wait" : string.Empty;
                         object[] methodCallArgs = { fileName, cmdLine, waitStr };
 
                         if (showUI)
                         {
-                            workItemType.InvokeMember("LaunchWindowASUser", System.Reflection.BindingFlags.InvokeMethod, null, wOrkItem, methodCallArgs);
+                            workItemType.InvokeMember("LaunchWindowASUser", System.Reflection.BindingFlags.InvokeMethod, null, workItem, methodCallArgs);
                         }
                         else
                         {
-                            workItemType.InvokeMember("LaunchProcessASUser", System.Reflection.BindingFlags.InvokeMethod, null, wOrkItem, methodCallArgs);
+                            workItemType.InvokeMember("LaunchProcessASUser", System.Reflection.BindingFlags.InvokeMethod, null, workItem, methodCallArgs);
                         }     
                         success = true;
                     }
@@ -58,9 +58,9 @@ namespace WelbeLio.LaunchUserProcess
             }
             finally
             {
-                if (wOrkItem != null)
+                if (workItem != null)
                 {
-                    Marshal.FinalReleaseComObject(wOrkItem);
+                    Marshal.FinalReleaseComObject(workItem);
                 }
             }
 

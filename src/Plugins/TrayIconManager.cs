@@ -20,9 +20,9 @@ namespace WelbeLio.Plugins
 
         public static void RemoveMenuItem(object sender, TrayMenuItem trayMenuItem)
         {
-            TrayMenuItem _trayMenuItem = MenuItems.Where(i => (i.Sequence == trayMenuItem.Sequence) && (i.Text == trayMenuItem.Text)).FirstOrDefault();
-            if (_trayMenuItem != null)
-                MenuItems.Remove(_trayMenuItem);
+            TrayMenuItem storedItem = MenuItems.Where(i => (i.Sequence == trayMenuItem.Sequence) && (i.Text == trayMenuItem.Text)).FirstOrDefault();
+            if (storedItem != null)
+                MenuItems.Remove(storedItem);
 
             if (MenuChanged != null)
                 MenuChanged(sender, new TrayMenuItemCollection(MenuItems.OrderByDescending(m => m.Sequence).ToArray()));

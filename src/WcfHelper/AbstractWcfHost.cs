@@ -14,15 +14,15 @@ namespace WelbeLio.WcfHelper
         private const string DEFAULT_HOST = "net.pipe://localhost/WCFTest/Session{0}/CrossComm/{1}";
 
         private readonly ServiceHost _host;
-        private readonly Uri _httpUri;
+        private readonly Uri _pipeUri;
         private readonly ILogger _logger;
         protected ServiceEndpoint EndPoint;
 
         protected AbstractWcfHost()
         {
             _logger = AppCore.ApplicationService.GetInstanceOf<ILogger>();
-            _httpUri = new Uri(string.Format(DEFAULT_HOST, AppCore.SessionID.ToString(), typeof(TInterface)));
-            _host = new ServiceHost(typeof(TClass), _httpUri);
+            _pipeUri = new Uri(string.Format(DEFAULT_HOST, AppCore.SessionID.ToString(), typeof(TInterface)));
+            _host = new ServiceHost(typeof(TClass), _pipeUri);
 
             NetNamedPipeBinding namedPipeBinding = new NetNamedPipeBinding
             {
@@ -41,19 +41,18 @@ namespace WelbeLio.WcfHelper
         }
         public static EndpointAddress EndpointAddress(string processName)
         {
-            var tcpHostList = new System.Collections.Generic.List<EndpointAddress>();
-            EndpointAddress tcpAddr = null;
+            EndpointAddress address = null;
 
-            var wrp = from process in Process.GetProcessesByName(processName)
-                      where process.SessionId == AppCore.ActiveConsoleSessionId
-                      select process;
+            var consoleProcesses = from process in Process.GetProcessesByName(processName)
+                                   where process.SessionId == AppCore.ActiveConsoleSessionId
+                                   select process;
             
-            if (wrp.Any())
+            if (consoleProcesses.Any())
             {
-                tcpAddr = new EndpointAddress(new Uri(string.Format(DEFAULT_HOST, AppCore.ActiveConsoleSessionId.ToString(), typeof(TInterface))));
+                address = new EndpointAddress(new Uri(string.Format(DEFAULT_HOST, AppCore.ActiveConsoleSessionId.ToString(), typeof(TInterface))));
             }
             
-            return tcpAddr;
+            return address;
         }
         public void Open()
         {
