@@ -17,7 +17,7 @@ namespace WelbeLio
             IConfigManager configMgr = AppCore.ApplicationService.GetInstanceOf<IConfigManager>();
             if (null != configMgr)
             {
-                enable = configMgr.GetConfig(@"ManageMyUpdate", @"EnableGURU", "false");
+                enable = configMgr.GetConfig(MiteVelStrings.MANAGEMYUPDATE_FEATURE_NAME, MiteVelStrings.CONFIGOPTINOS_VALUE, "false");
             }
             if (String.Equals(enable.ToLower(), "true"))
             {

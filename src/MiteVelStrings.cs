@@ -162,5 +162,5 @@ namespace WelbeLio
         public const string ACCEPT_EULA_PARAMETER = "-enableTask";
         public const string GLOBAL_EULA_SYNC_EVENT = @"Global\EULAACCEPT_Snyc_Event";
         
-    }  ;
+    }
 }

@@ -59,7 +59,7 @@ namespace WelbeLio.App
                                          Name = "MiteVel Plugin Initialization Thread",
                                          Priority = ThreadPriority.BelowNormal,
                                       };
-      AppCore.PropertyBag.Add("PluginsLoading", new EventWaitHandle(true, EventResetMode.ManualReset));
+      AppCore.PropertyBag.Add(MiteVelStrings.PLUGINS_LOADING, new EventWaitHandle(true, EventResetMode.ManualReset));
 
       //capture shutdown events
       System.Windows.Application.Current.Exit += TerminateProcesses;
@@ -202,7 +202,7 @@ namespace WelbeLio.App
 
       CrossModuleCommunication<CrossPluginCommandXME>.Publish(new CrossPluginCommandXME
       {
-        Command = "shutdownapp"
+        Command = MiteVelStrings.SHUT_DOWN_APP
       });
 
       if (_logger != null)
@@ -258,7 +258,7 @@ namespace WelbeLio.App
 
     private void InitializePluginsInThread(object data)
     {
-      EventWaitHandle pluginWaitHandle = (EventWaitHandle)AppCore.PropertyBag["PluginsLoading"];
+      EventWaitHandle pluginWaitHandle = (EventWaitHandle)AppCore.PropertyBag[MiteVelStrings.PLUGINS_LOADING];
       pluginWaitHandle.Reset();
 
       _moduleInitializer = Container.GetExportedValue<ModuleInitializer>();
@@ -346,11 +346,11 @@ namespace WelbeLio.App
 
           Logger.Log(string.Format("Loaded {0}", pluginPath), Category.Debug, Priority.Low);
           var pluginCatalog = new AssemblyCatalog(target);
-          Logger.Log(string.Format("Assembly catalog created"), Category.Debug, Priority.Low);
+          Logger.Log("Assembly catalog created", Category.Debug, Priority.Low);
           try
           {
             aggregateCatalog.Catalogs.Add(pluginCatalog);
-            Logger.Log(string.Format("Assembly catalog added to container"), Category.Debug, Priority.Low);
+            Logger.Log("Assembly catalog added to container", Category.Debug, Priority.Low);
           }
           catch (Exception e)
           {

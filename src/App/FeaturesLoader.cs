@@ -129,8 +129,7 @@ namespace WelbeLio.App
                                     attribute = false.ToString();
                                 }
 
-                                string enable = attribute;
-                                status = bool.Parse(enable);
+                                status = bool.Parse(attribute);
                             }
                         }
                     }

@@ -117,7 +117,7 @@ namespace WelbeLio.App
         {
             if (AppCore.HostProcess == VCHostProcess.PELVOVANShell)
             {
-                if (_action != null && _action.IsActionRunning("ManageMyUpdate"))
+                if (_action != null && _action.IsActionRunning(MiteVelStrings.MANAGEMYUPDATE_FEATURE_NAME))
                 {
                     CommandLineArguments = new string[] { "-ViewManageMyUpdate" };
                 }

@@ -98,8 +98,7 @@ namespace WelbeLio.App
                     {
                         attribute = false.ToString();
                     }
-                    string pluginEnabled = attribute;
-                    definition = new PluginDefinition { PluginName = pluginName, PluginEnabled = bool.Parse(pluginEnabled) };
+                    definition = new PluginDefinition { PluginName = pluginName, PluginEnabled = bool.Parse(attribute) };
 
                     if (!definition.PluginEnabled)
                     {

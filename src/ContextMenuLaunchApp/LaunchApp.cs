@@ -32,7 +32,7 @@ namespace WelbeLio.ContextMenuLaunchApp
                 {
                     ProcessStartInfo psI = new ProcessStartInfo(appPath);
 
-                    psI.WorkingDirectory = Directory.GetCurrentDirectory().ToString();
+                    psI.WorkingDirectory = Directory.GetCurrentDirectory();
                     psI.Arguments = appParameters;
                     // Shell execution is turned off because hiding the console window requires it.
                     psI.UseShellExecute = false;

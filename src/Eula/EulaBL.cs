@@ -360,9 +360,8 @@ namespace WelbeLio.Eula
         {
             // The Global\ prefix puts the name in the namespace shared by all sessions;
             // SetGloableEvent uses the same name.
-            string ewhName = @"Global\EULAACCEPT_Snyc_Event";
             bool isCreated = false;
-            _eulaAppceptedGlobalEvent = GetEventHandle(ewhName, ref isCreated);
+            _eulaAppceptedGlobalEvent = GetEventHandle(MiteVelStrings.GLOBAL_EULA_SYNC_EVENT, ref isCreated);
         }
 
         /// <summary>
@@ -370,11 +369,9 @@ namespace WelbeLio.Eula
         /// </summary>
         private void SetGloableEvent()
         {
-            string ewhName = @"Global\EULAACCEPT_Snyc_Event";
-
             bool isCreated = false;
 
-            _eulaAppceptedGlobalEvent = GetEventHandle(ewhName, ref isCreated);
+            _eulaAppceptedGlobalEvent = GetEventHandle(MiteVelStrings.GLOBAL_EULA_SYNC_EVENT, ref isCreated);
             // isCreated is true only when this call created the event, and then nothing is
             // signaled; otherwise Set leaves the manual-reset event signaled until something
             // resets it.

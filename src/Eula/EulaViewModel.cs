@@ -63,7 +63,7 @@ namespace WelbeLio.Eula
             if (!IsEulaAccepted || !check)
             {
                 EulaWindow window = new EulaWindow(this);
-                return window.ShowDialog().Value;;
+                return window.ShowDialog().Value;
             }
             else return true;
 

@@ -215,7 +215,7 @@ namespace WelbeLio.LanguageMappingMgr
                            : "ENG";
                 }
 
-                strBuilder.Append(_region).Append(@"\").Append(middleFolder).Append(FILE_NAME).ToString();
+                strBuilder.Append(_region).Append(@"\").Append(middleFolder).Append(FILE_NAME);
 
             }
             catch (ArgumentNullException)

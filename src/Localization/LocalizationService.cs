@@ -77,7 +77,7 @@ namespace WelbeLio.Localization
 
         public string[] GetAllLocalizedResource(string pluginName, string resourceKey)
         {
-            string[] value = new string[21];
+            string[] value = new string[AllLocalizedName.Length];
             int index = -1;
             if (resourceKey == null)
                 return null;

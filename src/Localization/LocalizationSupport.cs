@@ -46,7 +46,7 @@ namespace WelbeLio.Localization
             string CurRegionDefLang = GetRegionDefaultLang(GetRegionEnumValue());
 
             //_langPath: get lang root path = <application base directory>\langregion
-            _langPath = AppDomain.CurrentDomain.BaseDirectory.ToString() + "langregion" + "\\";
+            _langPath = AppDomain.CurrentDomain.BaseDirectory + "langregion" + "\\";
             //_defaultLangPath: get "Default\\en-US" path, the default folder we use to display if can't get any localization resource
             _defaultLangPath = _langPath + "Default" + "\\" + "en-US";
             //_curRegionDefLangPath: get current Region' default language folder path
@@ -380,7 +380,7 @@ namespace WelbeLio.Localization
                 DirectoryInfo[] dirs = dir.GetDirectories();
                 foreach (DirectoryInfo subDir in dirs)
                 {
-                    if (subDir.Name.ToString().Contains(primaryLang))
+                    if (subDir.Name.Contains(primaryLang))
                     {
                         MatchedLangName = subDir.Name;
                         foundLangFolder = true;

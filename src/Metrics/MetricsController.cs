@@ -89,7 +89,7 @@ namespace WelbeLio.Metrics
             string applicationID = metricEntry.NewApplicationID;
             if (!string.IsNullOrEmpty(applicationID))
             {
-                metricEntry.ApplicationID = metricEntry.NewApplicationID;
+                metricEntry.ApplicationID = applicationID;
             }            
            
             if (followStack)
@@ -177,7 +177,7 @@ namespace WelbeLio.Metrics
                 string applicationID = metricEntry.NewApplicationID;
                 if (!string.IsNullOrEmpty(applicationID))
                 {
-                    metricEntry.ApplicationID = metricEntry.NewApplicationID;
+                    metricEntry.ApplicationID = applicationID;
                 }
 
                 WriteToPELVOVANImprovementLog(metricEntry);

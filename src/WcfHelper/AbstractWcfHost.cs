@@ -21,7 +21,7 @@ namespace WelbeLio.WcfHelper
         protected AbstractWcfHost()
         {
             _logger = AppCore.ApplicationService.GetInstanceOf<ILogger>();
-            _pipeUri = new Uri(string.Format(DEFAULT_HOST, AppCore.SessionID.ToString(), typeof(TInterface)));
+            _pipeUri = new Uri(string.Format(DEFAULT_HOST, AppCore.SessionID, typeof(TInterface)));
             _host = new ServiceHost(typeof(TClass), _pipeUri);
 
             NetNamedPipeBinding namedPipeBinding = new NetNamedPipeBinding
@@ -37,7 +37,7 @@ namespace WelbeLio.WcfHelper
         }
         public static EndpointAddress EndpointAddress()
         {
-            return new EndpointAddress(new Uri(string.Format(DEFAULT_HOST, AppCore.SessionID.ToString(), typeof(TInterface))));
+            return new EndpointAddress(new Uri(string.Format(DEFAULT_HOST, AppCore.SessionID, typeof(TInterface))));
         }
         public static EndpointAddress EndpointAddress(string processName)
         {
@@ -49,7 +49,7 @@ namespace WelbeLio.WcfHelper
             
             if (consoleProcesses.Any())
             {
-                address = new EndpointAddress(new Uri(string.Format(DEFAULT_HOST, AppCore.ActiveConsoleSessionId.ToString(), typeof(TInterface))));
+                address = new EndpointAddress(new Uri(string.Format(DEFAULT_HOST, AppCore.ActiveConsoleSessionId, typeof(TInterface))));
             }
             
             return address;

@@ -83,11 +83,9 @@ namespace MiteVel.Common.Framework
             {
                 // Pack URI relative to the WelbeLio assembly's component resources.
                 string rootDirectory = @"/WelbeLio;component/Styles/";
-                Color whiteColor = Color.FromArgb(255, 255, 255, 255);
-                // Opaque white is ARGB 255,255,255,255; a high-contrast theme with a white desktop
-                // gets the white variant, and other high-contrast themes get the plain
-                // high-contrast file.
-                if (SystemInformation.HighContrast && SystemColors.DesktopColor == whiteColor)
+                // A high-contrast theme with a white desktop gets the white variant, and other
+                // high-contrast themes get the plain high-contrast file.
+                if (SystemInformation.HighContrast && SystemColors.DesktopColor == Colors.White)
                 {
                     //If High Contract and BackGround Color -> White
                     rootDirectory += "HighContrastStylesWhite.xaml";
