@@ -39,7 +39,7 @@ namespace WelbeLio.Eula
         /// </summary>
         private const string EULA_ACCEPTED_FILE = "52e3b1eb-7b51-4724-9127-5ff54b167058.dat";
         private const string EULA_CLOSED_FILE = "9a8c661b-7cd9-485c-86da-5d9457443c7f.dat";
-        private const string EULA_NNOTACCEPTED_FILE = "68595f4f-6666-4ee3-b09f-fa02de3ccb6d.dat";
+        private const string EULA_NOTACCEPTED_FILE = "68595f4f-6666-4ee3-b09f-fa02de3ccb6d.dat";
         /// <summary>
         /// Accepted marker shared by every agreement type other than the mapped one.
         /// </summary>
@@ -399,7 +399,7 @@ namespace WelbeLio.Eula
                     break;
 
                 case EULAStateFlag.NoAccepted:
-                    eulaFileName = EULA_NNOTACCEPTED_FILE;
+                    eulaFileName = EULA_NOTACCEPTED_FILE;
                     break;
 
                 case EULAStateFlag.Closed:

@@ -42,8 +42,8 @@ namespace WelbeLio.Localization
 
                             if (entity.PluginName.Equals("Tools"))
                             {
-                                VCCommonFunc Common = new VCCommonFunc();
-                                if (Common.IsWin10orLaterSystem())
+                                VCCommonFunc commonFunc = new VCCommonFunc();
+                                if (commonFunc.IsWin10orLaterSystem())
                                 {
                                     return localization.GetLocalizedResource(entity.PluginName, entity.AppendStringKey) ??
                                 string.Format("[{0}]", entity.AppendStringKey);

@@ -158,22 +158,22 @@ namespace WelbeLio.Localization
         {
             get
             {
-                string temp = "en";
+                string cultureName = "en";
                 CultureInfo culture = _cultureInfo ?? CultureInfo.CurrentUICulture;
                 if (culture.Name.StartsWith("en"))
-                    temp = "en";
+                    cultureName = "en";
                 else if (culture.Name.StartsWith("fr"))
-                    temp = "fr";
+                    cultureName = "fr";
                 else if (culture.Name.StartsWith("es"))
-                    temp = "es";
+                    cultureName = "es";
                 else if (culture.Name == "zh-CHS")
-                    temp = "zh-CN";
+                    cultureName = "zh-CN";
                 else if (culture.Name == "uk-UA")
-                    temp = "ru-RU";
+                    cultureName = "ru-RU";
                 else
-                    temp = culture.ToString();
+                    cultureName = culture.ToString();
 
-                return temp;
+                return cultureName;
             }
         }
 
